@@ -55,6 +55,7 @@ public class AdManager : MonoBehaviour
     }
     public void RequestInterstial()
     {
+        interstitialAd?.Destroy();
         interstitialAd = new InterstitialAd(IntersialID);
         AdRequest adRequest;
         if (PlayerPrefs.GetInt("PR#1#GDPR3") == 1)

@@ -18,13 +18,11 @@ public class GameController : MonoBehaviour
         {
             Application.Quit();
         }
-        // A piece sets this when it snaps into place. Clearing it here opens the panel once
-        // instead of every frame.
+        // The right piece sets this when it snaps into place. It stays set, so the piece stays
+        // put, until the next level's MoveCharacter.Start clears it.
         if (MoveCharacter.locked)
         {
             victoryPanel.SetActive(true);
-
-            MoveCharacter.locked = false;
         }
     }
     public void RateUs(string link)

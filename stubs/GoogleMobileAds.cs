@@ -75,5 +75,7 @@ namespace GoogleMobileAds.Api
             Console.WriteLine($"InterstitialAd.Show {adUnitId}, {loaded}");
             loaded = null;
         }
+
+        public void Destroy() => loaded = null;
     }
 }

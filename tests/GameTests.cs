@@ -91,13 +91,16 @@ public class GameTests
         Assert.False(Find("VictoryPanel").activeSelf);
         Play(Drag(0f, 0f, 0f, 2f));
         Assert.True(Find("VictoryPanel").activeSelf);
-        Assert.False(MoveCharacter.locked);
+        Play(Drag(0f, 2f, 0f, 0f));
+        Assert.Equal(new Vector2(0f, 2f), At("Bear"));
 
         var output = Play("click GameController.GoRate", "click GameController.RateUs https://example.com/other");
         Assert.Contains("Application.OpenURL https://example.com/rate", output);
         Assert.Contains("Application.OpenURL https://example.com/other", output);
         Play("click GameController.loadLevel");
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Play(Drag(0f, 0f, 0f, -2f));
+        Assert.True(MoveCharacter.locked);
         Play("click GameController.goHm");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 
